@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds references for grid construction; BuildGrid, Start and Update do nothing, so none of these
-/// fields are used by this class.
+/// Builds the map's tiles: BuildGrid makes one tile from pf_MapTilePrefab for each cell of
+/// dimensions under MapTileParent. Start and Update do nothing.
 /// </summary>
 public class ClickableGridBuilder : MonoBehaviour
 {
@@ -33,5 +33,17 @@ public class ClickableGridBuilder : MonoBehaviour
 
     public void BuildGrid()
     {
+        mapTiles = new GameObject[(int)dimensions.x, (int)dimensions.y];
+        for (int x = 0; x < (int)dimensions.x; x++)
+        {
+            for (int y = 0; y < (int)dimensions.y; y++)
+            {
+                GameObject tile = Instantiate(pf_MapTilePrefab, MapTileParent.transform);
+                tile.GetComponent<MapTile>().mapCoord = new Vector2Int(x, y);
+                tile.GetComponent<MapTile>().map_Navigator = GetComponent<Map_Navigator>();
+                GetComponent<Map_Navigator>().setObjectLocation(new Vector2(x, y), tile, Vector2.one);
+                mapTiles[x, y] = tile;
+            }
+        }
     }
 }

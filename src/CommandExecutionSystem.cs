@@ -5,20 +5,6 @@ using UnityEngine.EventSystems;
 
 
 /// <summary>
-/// Stages of the per-frame execution loop driven by Update; Idle and WaitingForTransition do
-/// nothing per frame.
-/// </summary>
-public enum ExecutionLoopState {
-    Idle,
-    StartingCommands,
-    LoopingCommands,
-    LoopingInterrupts,
-    LoopingWorld,
-    EndCommands,
-    WaitingForTransition
-}
-
-/// <summary>
 /// Plays out the day's queued commands one frame at a time, switching to interrupts when any are
 /// queued and filling the rest of the 24-hour day before showing the end-of-day, end-of-week or
 /// game over screen.

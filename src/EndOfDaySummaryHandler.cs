@@ -75,6 +75,7 @@ public class EndOfDaySummaryHandler : MonoBehaviour
 
     public void Activate(List<RoverEventResult> results)
     {
+        this.gameObject.SetActive(true);
         string summaryStr = FormatSummaryText(results);
         summaryText.text = summaryStr;
 

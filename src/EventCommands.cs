@@ -2,32 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.EventSystems;
 
-public enum RoverCommandType 
-{
-	MOVEMENT,
-	DATA_CAPTURE,
-	DRILL,
-	ERR_REPORT,
-	HIBERNATE,
-	INSPECT
-}
-
-[System.Serializable]
-public enum InterruptType
-{
-	Destroyed,
-	NoBatteryEnergy,
-	Blocked,
-	FailedCommand
-}
-
-[Serializable]
-public enum InterruptAnimation
-{
-	None,
-	Warning
-}
-
 /// <summary>
 /// A pause in command execution that applies stat changes as a multiplier then an additive offset,
 /// and lasts at least minimumExecutionTime hours of loop time.

@@ -46,7 +46,7 @@ public class RoverHibernateCommand : RoverCommand
         RoverEventResult res = new RoverEventResult()
         {
             timestamp = TimeAndHistorySystem.currentTime,
-            evtMsg = new RoverEventMsg()
+            evtMsg = new RoverEventMessage()
             {
                 EventType = RoverEventMsgType.Hibernate,
                 parameters = new SortedDictionary<string, string>()

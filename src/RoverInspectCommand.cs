@@ -65,7 +65,7 @@ public class RoverInspectCommand : RoverCommand
             RoverEventResult res = new RoverEventResult()
             {
                 timestamp = TimeAndHistorySystem.currentTime,
-                evtMsg = new RoverEventMsg()
+                evtMsg = new RoverEventMessage()
                 {
                     EventType = RoverEventMsgType.Inspect,
                     parameters = new SortedDictionary<string, string>()

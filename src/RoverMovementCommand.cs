@@ -118,7 +118,7 @@ public class RoverMovementCommand : RoverCommand
         RoverEventResult res = new RoverEventResult()
         {
             timestamp = TimeAndHistorySystem.currentTime,
-            evtMsg = new RoverEventMsg()
+            evtMsg = new RoverEventMessage()
             {
                 EventType = RoverEventMsgType.Movement,
                 parameters = new SortedDictionary<string, string>()

@@ -18,7 +18,7 @@ public class RoverReportCommand : RoverCommand
 
     public override RoverEventResult ExecuteLoopEnd()
     {
-        RoverState state = RoverStateManager.failFlag;
+        bool state = RoverStateManager.failFlag;
         return new RoverEventResult()
         {
             timestamp = TimeAndHistorySystem.currentTime,
@@ -38,7 +38,7 @@ public class RoverReportCommand : RoverCommand
 
     public override RoverEventResult ExecuteLoopInterrupted(RoverInterrupt type)
     {
-        RoverState state = RoverStateManager.failFlag;
+        bool state = RoverStateManager.failFlag;
         RoverEventResult eventResult = new RoverEventResult();
         eventResult.timestamp = TimeAndHistorySystem.currentTime;
         eventResult.evtMsg.EventType = RoverEventMsgType.Report;

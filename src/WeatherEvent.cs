@@ -130,13 +130,13 @@ public class WeatherEvent : MapObject {
                 
             }
 
-            if (collisionRes != null && collisionRes.evtMsg.EventType != RoverEventMsgType.None)
+            if (collisionRes != null && collisionRes.evtMsg.EventType != RoverEventMsgType.NoEvent)
             {
                 TimeAndHistorySystem.logEvent(collisionRes, collisionRes.timestamp);
             }
 
             //don't pass it on if it didn't successfully cause a map revealing type
-            if (collisionRes != null && collisionRes.evtMsg.EventType !=  RoverEventMsgType.None)
+            if (collisionRes != null && collisionRes.evtMsg.EventType !=  RoverEventMsgType.NoEvent)
             {
                 evtResults.Add(collisionRes);
             }
@@ -146,7 +146,7 @@ public class WeatherEvent : MapObject {
             {
                 RoverEventResult collisionRes = OnCollisionExitWithRover();
                 this.isRoverColliding = false;
-                if (collisionRes == null || collisionRes.evtMsg.EventType != RoverEventMsgType.None)
+                if (collisionRes == null || collisionRes.evtMsg.EventType != RoverEventMsgType.NoEvent)
                 {
                     evtResults.Add(collisionRes);
                 }

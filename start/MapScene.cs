@@ -209,7 +209,7 @@ public static class MapScene
         rough.mapObjName = "Jagged Rocks";
         rough.tileConditionDescription = "Sharp rocks that catch the wheels.";
         rough.physicalHealthChangePerHour = -2;
-        rough.buffInflictions.Add(new BuffInfliction(6f, new Buff
+        rough.buffInflictions.Add(new BuffInfliction(30f, new Buff
         {
             buffName = "Bent Wheel",
             buffDescription = "A wheel is bent; I move at half speed.",
@@ -221,10 +221,10 @@ public static class MapScene
         rough.roverDialogueVO.Add(global::Build.Clip("VO_Rocks"));
         rough.roverDialogueChance = 1f;
 
-        MapDataTile sand = Tile(tiles, 8, 3);
+        MapDataTile sand = Tile(tiles, 1, 1);
         sand.mapObjName = "Soft Sand";
         sand.tileConditionDescription = "Fine sand the wheels sink into.";
-        sand.interrupts.Add(new InterruptInfliction(3f, new RoverInterrupt
+        sand.interrupts.Add(new InterruptInfliction(30f, new RoverInterrupt
         {
             interruptName = "Stuck in Sand",
             interruptDescription = "The wheels sank into soft sand.",

@@ -264,15 +264,24 @@ namespace UnityEngine
 
         internal static void RunFrame(Action dispatchInput)
         {
-            List<Behaviour> behaviours = AllBehaviours();
-            foreach (Behaviour b in behaviours)
+            // Children start before their parents.
+            List<Behaviour> starting = new List<Behaviour>();
+            foreach (GameObject go in HierarchyOrder())
             {
-                if (!b.started && b.awoken && Running(b))
+                List<Behaviour> own = new List<Behaviour>();
+                foreach (Component c in go.components)
+                    if (c is Behaviour b && !b.started && b.awoken) own.Add(b);
+                starting.InsertRange(0, own);
+            }
+            foreach (Behaviour b in starting)
+            {
+                if (!b.started && Running(b))
                 {
                     b.started = true;
                     Call(b, "Start");
                 }
             }
+            List<Behaviour> behaviours = AllBehaviours();
             // What the input turns on this frame waits for the next frame's Update.
             List<Behaviour> updating = behaviours.FindAll(b => b.started && Running(b));
             dispatchInput?.Invoke();

@@ -27,6 +27,7 @@ public static class MapScene
         new GameObject("Cheats").AddComponent<CheatHandler>();
         new GameObject("Progress").AddComponent<ProgressHandler>();
 
+        CommandExecutionSystem exec = new GameObject("CommandExecutor").AddComponent<CommandExecutionSystem>();
         Transform canvas = global::Build.Canvas("GameCanvas").transform;
         global::Build.Image("Background", canvas, 0, 0, 2000, 1200, new Color(0.05f, 0.05f, 0.1f, 1f)).gameObject
             .AddComponent<BackgroundGridHandler>().parallaxMax = new Vector2(10, 10);
@@ -37,7 +38,6 @@ public static class MapScene
         sounds.Music.playOnAwake = true;
 
         GameObject commandScreen = global::Build.Stretch("CommandScreen", canvas);
-        CommandExecutionSystem exec = new GameObject("CommandExecutor").AddComponent<CommandExecutionSystem>();
         exec.CommandScreen = commandScreen;
         exec.SpecialFXCamera = camera;
 
@@ -475,8 +475,9 @@ public static class MapScene
         UIReportWindow w = window.gameObject.AddComponent<UIReportWindow>();
         w.rectTransform = window.rectTransform;
         Transform t = window.transform;
-        Image bar = global::Build.Image("TitleBar", t, 0, 235, 600, 30, Dark);
+        Image bar = global::Build.Image("TitleBar", t, 0, -15, 600, 30, Dark);
         w.titleBar = bar.rectTransform;
+        w.titleBar.anchorMin = w.titleBar.anchorMax = new Vector2(0.5f, 1f);
         bar.gameObject.AddComponent<TitleBar>().windowToMove = window.rectTransform;
         w.windowTitle = global::Build.Text("WindowTitle", bar.transform, "", -80, 0, 400, 30);
         global::Build.Button("Minimise", bar.transform, "_", w.Minimize, 200, 0, 30, 26);

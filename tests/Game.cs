@@ -51,6 +51,8 @@ public class Game
         return this;
     }
 
+    public static CommandExecutionSystem Exec => CommandExecutionSystem.CommandExecutor.GetComponent<CommandExecutionSystem>();
+
     public static GameObject Named(string name) => GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 
     public string Text(string name) => Named(name).GetComponent<UnityEngine.UI.Text>().text;

@@ -9,7 +9,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class InboxTests
 {
-    static CommandExecutionSystem Exec => CommandExecutionSystem.CommandExecutor.GetComponent<CommandExecutionSystem>();
 
     [Fact]
     public void Reports_are_listed_newest_first_open_in_windows_and_filter_by_kind()
@@ -17,7 +16,7 @@ public class InboxTests
         Game g = new Game(5).Play("click Speed4x", "point Tile_6_5", "drag TileButton 0 100");
         g.RunDay().Play("click ClickAnywhereElse", "click InboxTab");
         Assert.True(Inbox.inst.reportListParent.gameObject.activeInHierarchy);
-        Assert.False(Exec.CommandList.gameObject.activeInHierarchy);
+        Assert.False(Game.Exec.CommandList.gameObject.activeInHierarchy);
         Assert.Equal(2, Inbox.inst.reports.Count);
         Assert.Equal("#1", Game.Named("ReportNumber").GetComponent<Text>().text);
         Assert.Equal("REPORT: Day 0 Hour 0", g.Text("ReportTitle"));
@@ -59,14 +58,14 @@ public class InboxTests
         g.Play("click ClearFilters", "click FilterWeather");
         Assert.Null(Game.Named("ReportListing"));
         g.Play("click ClearFilters", "click CommandsTab");
-        Assert.True(Exec.CommandList.gameObject.activeInHierarchy);
+        Assert.True(Game.Exec.CommandList.gameObject.activeInHierarchy);
         Assert.False(Inbox.inst.reportListParent.gameObject.activeInHierarchy);
 
         g.Play("click HelpButton", "wait 0.1");
         Assert.NotNull(Game.Named("HelpScreen1"));
         g.Play("click", "click", "click");
         Assert.Null(Game.Named("HelpText3"));
-        Assert.True(Exec.CommandScreen.activeSelf);
+        Assert.True(Game.Exec.CommandScreen.activeSelf);
         Game.NoErrors();
     }
 
@@ -77,7 +76,7 @@ public class InboxTests
         AudioSource music = SoundHandler.handler.Music;
         Assert.True(music.isPlaying);
         g.Play("key Escape");
-        Assert.True(Exec.PauseMenu.activeSelf);
+        Assert.True(Game.Exec.PauseMenu.activeSelf);
         Assert.False(music.isPlaying);
 
         g.Play("click PauseSettings", "click PauseAudioToggle");
@@ -91,13 +90,13 @@ public class InboxTests
         g.Play("click HowToPlayBack", "click PauseCredits");
         Assert.NotNull(Game.Named("PauseCreditsText"));
         g.Play("click PauseCreditsBack", "key Escape");
-        Assert.False(Exec.PauseMenu.activeSelf);
+        Assert.False(Game.Exec.PauseMenu.activeSelf);
         Assert.True(music.isPlaying);
 
         g.Play("click MoveCreate", "click SendButton", "key Escape");
-        Assert.False(Exec.PauseMenu.activeSelf);
+        Assert.False(Game.Exec.PauseMenu.activeSelf);
         g.RunDay().Play("click ClickAnywhereElse", "key Escape", "click Resume");
-        Assert.False(Exec.PauseMenu.activeSelf);
+        Assert.False(Game.Exec.PauseMenu.activeSelf);
         Assert.True(music.isPlaying);
 
         g.Play("key Escape", "click PauseQuit", "click CancelQuit", "click ReturnToMenu", "click ConfirmReturn");

@@ -10,8 +10,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class MapTests
 {
-    static CommandExecutionSystem Exec => CommandExecutionSystem.CommandExecutor.GetComponent<CommandExecutionSystem>();
-    static UICommandList List => Exec.CommandList;
+    static UICommandList List => Game.Exec.CommandList;
 
     [Fact]
     public void Map_is_built_with_the_rover_on_its_start_tile_and_hover_zoom_and_pan_work()
@@ -41,7 +40,7 @@ public class MapTests
         Assert.Equal(450f, ((RectTransform)nav.transform).localPosition.x, 1);
 
         Assert.True(Game.Named("MapMask").GetComponent<Mask>().enabled);
-        Assert.Equal(2.8125f, Exec.SpecialFXCamera.orthographicSize, 3);
+        Assert.Equal(2.8125f, Game.Exec.SpecialFXCamera.orthographicSize, 3);
         Assert.NotEqual(Vector2.zero, Game.Named("Nebula").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex"));
         Game.NoErrors();
     }
@@ -162,7 +161,7 @@ public class MapTests
         g.RunDay();
         Assert.Equal(95f, RoverStateManager.currPhysicalHealth);
         Assert.True(RoverStateManager.getCurrentGridPosition().y < 6);
-        Assert.Contains("Move (3, 8) interrupted by Boulder.", Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
+        Assert.Contains("Move (3, 8) interrupted by Boulder.", Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
         Assert.True(WallHandler.getWalls().TrueForAll(w => w.isVisible));
         Game.NoErrors();
     }
@@ -185,12 +184,12 @@ public class MapTests
     {
         Game g = new Game(5).Play("click Speed4x", "click InspectCreate");
         g.RunDay();
-        string summary = Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text;
+        string summary = Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text;
         Assert.Contains("I inspected location (3, 4) but there is no landmark here.", summary);
 
         g.Play("click ClickAnywhereElse", "point Tile_8_8", "drag TileButton -100 0", "click InspectCreate", "type ValueField 1111");
         g.RunDay();
-        summary = Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text;
+        summary = Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text;
         Assert.Contains("I attempted to inspect Ancient Beacon but the passcode was invalid.", summary);
         Assert.Equal(5, Player.ActiveScene);
         Game.NoErrors();
@@ -203,18 +202,18 @@ public class MapTests
         RoverStateManager.SetCurrBatteryEnergy(20);
         g.RunDay();
         Assert.True(RoverStateManager.hasBuff(typeof(NoBatteryBuff)));
-        Assert.Contains("interrupted by Insufficient Battery Energy", Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
-        Assert.False(Exec.GameOverScreen.activeSelf);
+        Assert.Contains("interrupted by Insufficient Battery Energy", Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
+        Assert.False(Game.Exec.GameOverScreen.activeSelf);
 
         g.Play("click ClickAnywhereElse", "click HibernateCreate", "type ValueField 2");
         g.RunDay();
         Assert.False(RoverStateManager.hasBuff(typeof(NoBatteryBuff)));
-        Assert.False(Exec.GameOverScreen.activeSelf);
+        Assert.False(Game.Exec.GameOverScreen.activeSelf);
 
         g.Play("click ClickAnywhereElse", "point Tile_0_4", "drag TileButton -100 0");
         g.RunDay();
         g.Play("click ClickAnywhereElse", "click ErrorReportCreate", "click SendButton", "wait 10");
-        Assert.True(Exec.GameOverScreen.activeSelf);
+        Assert.True(Game.Exec.GameOverScreen.activeSelf);
         g.Play("wait 2.5");
         Assert.StartsWith("Captain, my battery has been permanently depleted", g.Text("GameOverText"));
         Game.NoErrors();
@@ -232,7 +231,7 @@ public class MapTests
         Assert.True(storm.isVisible);
         Assert.True(RoverStateManager.currPhysicalHealth < 100);
         Assert.True(RoverStateManager.hasBuff("Clogged Panels"));
-        Assert.Contains("I Encountered weather: Dust Storm", Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
+        Assert.Contains("I Encountered weather: Dust Storm", Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
 
         for (int day = 1; day < 4; day++) g.Play("click ClickAnywhereElse", "click ErrorReportCreate").RunDay();
         Assert.Empty(WeatherSystem.weatherEvents);
@@ -249,7 +248,7 @@ public class MapTests
 
         g.Play("click ClickAnywhereElse", "point Tile_1_1", "drag TileButton -100 0");
         g.RunDay();
-        Assert.Contains("interrupted by Stuck in Sand", Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
+        Assert.Contains("interrupted by Stuck in Sand", Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
         Game.NoErrors();
     }
 
@@ -258,18 +257,18 @@ public class MapTests
     {
         Game g = new Game(5).Play("click Speed4x", "point Tile_5_4", "drag TileButton -100 0");
         g.RunDay();
-        Assert.True(Exec.SummaryScreen.activeSelf);
+        Assert.True(Game.Exec.SummaryScreen.activeSelf);
         Assert.Equal("DAY #0 SUMMARY", g.Text("SummaryTitle"));
         Assert.Equal("Good morning Captain. I'm feeling good today.\nI travelled 2 KM.\n", g.Text("SummaryText"));
         Assert.Equal("-20", g.Text("BatteryChange"));
         Assert.Equal("+0", g.Text("HealthChange"));
         Assert.Equal("1/1 COMMANDS EXECUTED", g.Text("CommandsCompleted"));
-        Assert.Equal(Color.red, Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().batteryChangeImg.color);
+        Assert.Equal(Color.red, Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().batteryChangeImg.color);
         g.Play("click ClickAnywhereElse");
-        Assert.False(Exec.SummaryScreen.activeSelf);
+        Assert.False(Game.Exec.SummaryScreen.activeSelf);
 
         g.Play("click ErrorReportCreate").RunDay().Play("click SummaryOpenReport");
-        Assert.False(Exec.SummaryScreen.activeSelf);
+        Assert.False(Game.Exec.SummaryScreen.activeSelf);
         Assert.Equal("Report 2 On Day 1 Hour 2", Game.Named("WindowTitle").GetComponent<Text>().text);
         Game.NoErrors();
     }
@@ -284,13 +283,13 @@ public class MapTests
             if (day < 4) g.Play("click ClickAnywhereElse");
         }
         Assert.Equal(5, TimeAndHistorySystem.currentTime.day);
-        Assert.False(Exec.SummaryScreen.activeSelf);
-        Assert.True(Exec.EndOfWeekScreen.activeSelf);
+        Assert.False(Game.Exec.SummaryScreen.activeSelf);
+        Assert.True(Game.Exec.EndOfWeekScreen.activeSelf);
         Assert.Equal("END OF WEEK 1", g.Text("EndOfWeekText"));
 
         g.Play("wait 4.5");
-        SocialMediaResultsScreenManager social = Exec.SocialMediaScreen.GetComponent<SocialMediaResultsScreenManager>();
-        Assert.True(Exec.SocialMediaScreen.activeSelf);
+        SocialMediaResultsScreenManager social = Game.Exec.SocialMediaScreen.GetComponent<SocialMediaResultsScreenManager>();
+        Assert.True(Game.Exec.SocialMediaScreen.activeSelf);
         Assert.Equal(1, social.TweetContainer.transform.childCount);
         Assert.Equal(5, social.NewsContainer.transform.childCount);
         Assert.Matches("5( kilometers|KM)", g.Text("TweetText"));
@@ -300,9 +299,9 @@ public class MapTests
         g.Play("click LikeButton");
         Assert.Equal(int.Parse(likes) + 1, int.Parse(g.Text("FavCount")));
         g.Play("click ContinueButton", "wait 0.1");
-        Assert.False(Exec.SocialMediaScreen.activeSelf);
-        Assert.False(Exec.EndOfWeekScreen.activeSelf);
-        Assert.True(Exec.CommandScreen.activeSelf);
+        Assert.False(Game.Exec.SocialMediaScreen.activeSelf);
+        Assert.False(Game.Exec.EndOfWeekScreen.activeSelf);
+        Assert.True(Game.Exec.CommandScreen.activeSelf);
         Assert.Equal(0, social.TweetContainer.transform.childCount);
         Game.NoErrors();
     }
@@ -313,11 +312,11 @@ public class MapTests
         Game g = new Game(5).Play("click Speed4x", "point Tile_3_8", "drag TileButton -100 0");
         RoverStateManager.SetCurrPhysicalHealth(4);
         g.Play("click SendButton", "wait 5");
-        Assert.True(Exec.GameOverScreen.activeSelf);
+        Assert.True(Game.Exec.GameOverScreen.activeSelf);
         Assert.Equal(0f, RoverStateManager.currPhysicalHealth);
         g.Play("wait 2.5");
         Assert.StartsWith("Captain, I have been damaged beyond repair", g.Text("GameOverText"));
-        Assert.False(Exec.CommandScreen.activeSelf);
+        Assert.False(Game.Exec.CommandScreen.activeSelf);
 
         g.Play("click", "wait 0.1");
         Assert.Equal(0, Player.ActiveScene);

@@ -8,7 +8,6 @@ using Xunit;
 /// </summary>
 public class RulesTests
 {
-    static CommandExecutionSystem Exec => CommandExecutionSystem.CommandExecutor.GetComponent<CommandExecutionSystem>();
 
     [Fact]
     public void Buffed_stats_apply_buffs_in_order_and_setters_store_the_base()
@@ -69,9 +68,9 @@ public class RulesTests
         NoBatteryBuff critical = (NoBatteryBuff)RoverStateManager.BuffList.Find(b => b is NoBatteryBuff);
         Assert.Equal(28, critical.lifespan);
         RoverStateManager.UpdateBuffs(27 * 60 / 1.5f);
-        Assert.False(Exec.GameOverScreen.activeSelf);
+        Assert.False(Game.Exec.GameOverScreen.activeSelf);
         RoverStateManager.UpdateBuffs(2 * 60 / 1.5f);
-        Assert.True(Exec.GameOverScreen.activeSelf);
+        Assert.True(Game.Exec.GameOverScreen.activeSelf);
     }
 
     [Fact]
@@ -172,10 +171,10 @@ public class RulesTests
         Assert.Equal(RoverEventMsgType.Movement, result.evtMsg.EventType);
         Assert.Equal("Blocked by Obstruction", result.evtMsg.parameters["InterruptType"]);
         Assert.Equal("Blocked By Obstruction", result.evtMsg.parameters["Reason"]);
-        Assert.False(Exec.GameOverScreen.activeSelf);
+        Assert.False(Game.Exec.GameOverScreen.activeSelf);
 
         new RoverInterrupt { interruptType = InterruptType.Destroyed }.ExecuteLoopEnd();
-        Assert.True(Exec.GameOverScreen.activeSelf);
+        Assert.True(Game.Exec.GameOverScreen.activeSelf);
     }
 
     [Fact]

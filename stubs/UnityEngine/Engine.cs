@@ -151,8 +151,8 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToArray())
                     DestroyComponent(c);
                 go.destroyed = true;
-                go.transform.parentTransform?.children.Remove(go.transform);
-                sceneObjects.Remove(go);
+                go.transform.parentTransform?.children.RemoveAll(t => ReferenceEquals(t, go.transform));
+                sceneObjects.RemoveAll(g => ReferenceEquals(g, go));
             }
             else if (obj is Transform t)
             {
@@ -161,7 +161,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 DestroyComponent(c);
-                c.gameObject.components.Remove(c);
+                c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
             }
             else
             {

@@ -68,6 +68,8 @@ namespace StandIn
         {
             TypedInput typed = new TypedInput(output);
             bool prompt = !Console.IsInputRedirected;
+            // The window has focus from the start.
+            Engine.SendToAll("OnApplicationFocus", true);
             while (!Engine.quitRequested)
             {
                 if (prompt) output.Write("> ");

@@ -49,7 +49,7 @@ public static class MapScene
         nav.GetComponent<ClickableGridBuilder>().commandList = list;
         Stats(commandScreen.transform, exec);
         InboxPanel(commandScreen.transform, inbox);
-        UITaskbar taskbar = Taskbar(commandScreen.transform, inbox, list);
+        Taskbar(commandScreen.transform, inbox, list);
 
         HelpButton help = global::Build.Button("HelpButton", commandScreen.transform, "?", null, 900, 500, 60, 60).gameObject.AddComponent<HelpButton>();
         help.GetComponent<Button>().onClick.AddListener(help.showHelpScreen);
@@ -80,19 +80,18 @@ public static class MapScene
         helpScreens.mainMenu = commandScreen;
         help.helpScreen = helpScreens.gameObject;
 
-        exec.ScanFX = Player.MakeTemplate(global::Build.Image("ScanFX", canvas, 0, 0, 60, 60, Color.white).gameObject);
+        exec.ScanFX = Template(global::Build.Image("ScanFX", canvas, 0, 0, 60, 60, Color.white).gameObject);
         exec.ScanFX.AddComponent<ScanFX>();
-        exec.InspectFX = Player.MakeTemplate(global::Build.Image("InspectFX", canvas, 0, 0, 60, 60, Color.white).gameObject);
+        exec.InspectFX = Template(global::Build.Image("InspectFX", canvas, 0, 0, 60, 60, Color.white).gameObject);
         exec.InspectFX.AddComponent<InspectFX>();
-        exec.HibernateFX = Player.MakeTemplate(global::Build.Text("HibernateFX", canvas, "Zzz", 0, 0, 100, 40).gameObject);
+        exec.HibernateFX = Template(global::Build.Text("HibernateFX", canvas, "Zzz", 0, 0, 100, 40).gameObject);
         exec.HibernateFX.AddComponent<HibernateFX>();
-        exec.DrillFX = Player.MakeTemplate(new GameObject("DrillFX"));
+        exec.DrillFX = Template(new GameObject("DrillFX"));
         exec.DrillFX.AddComponent<ParticleSystem>();
         exec.DrillFX.AddComponent<ParticleFXHandler>();
-        exec.BlackFade = Player.MakeTemplate(global::Build.Image("BlackFade", canvas, 0, 0, 1920, 1080, Color.black).gameObject);
+        exec.BlackFade = Template(global::Build.Image("BlackFade", canvas, 0, 0, 1920, 1080, Color.black).gameObject);
         exec.BlackFade.AddComponent<FadeOut>();
 
-        taskbar.reportContentPanel = inbox.reportListParent.gameObject;
     }
 
     static GameObject Template(GameObject go) => Player.MakeTemplate(go);
@@ -146,14 +145,12 @@ public static class MapScene
         nav.mapLineHandler = lineHandler;
         grid.LineHandler = lines;
         lineHandler.nodeObj = Template(global::Build.Image("PathNode", map.transform, 0, 0, 20, 20, Color.white).gameObject);
-        Image lineImage = global::Build.Image("PathLine", map.transform, 0, 0, 1, 1, Color.white);
-        lineImage.enabled = false;
-        RawImage raw = lineImage.gameObject.AddComponent<RawImage>();
-        raw.raycastTarget = false;
-        LineRenderer2D line = lineImage.gameObject.AddComponent<LineRenderer2D>();
+        GameObject pathLine = global::Build.Rect("PathLine", map.transform, 0, 0, 1, 1);
+        pathLine.AddComponent<RawImage>().raycastTarget = false;
+        LineRenderer2D line = pathLine.AddComponent<LineRenderer2D>();
         line.width = 4;
         line.mapObj = map;
-        lineHandler.lineRenderer = Template(lineImage.gameObject);
+        lineHandler.lineRenderer = Template(pathLine);
         lineHandler.scanMapIcon = Template(global::Build.Image("ScanMapIcon", map.transform, 0, 0, 100, 100, new Color(0, 1, 1, 1)).gameObject);
         lineHandler.inspectMapIcon = Template(global::Build.Image("InspectMapIcon", map.transform, 0, 0, 100, 100, Color.white).gameObject);
         lineHandler.drillMapIcon = Template(global::Build.Image("DrillMapIcon", map.transform, 0, 0, 100, 100, Color.white).gameObject);
@@ -532,6 +529,7 @@ public static class MapScene
         UITaskbar taskbar = bar.gameObject.AddComponent<UITaskbar>();
         taskbar.commandPanel = list.page.gameObject;
         taskbar.inboxPanel = inbox.reportListParent.parent.gameObject;
+        taskbar.reportContentPanel = inbox.reportListParent.gameObject;
         Transform t = bar.transform;
         global::Build.Button("CommandsTab", t, "Commands", taskbar.ToggleCommandPanel, -330, 0, 140, 44);
         global::Build.Button("InboxTab", t, "Inbox", taskbar.ToggleInboxPanel, -180, 0, 140, 44);

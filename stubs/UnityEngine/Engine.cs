@@ -297,8 +297,6 @@ namespace UnityEngine
                 destroyQueue.RemoveAt(0);
                 DestroyNow(obj);
             }
-            Time.frameCount++;
-            Time.time += Time.deltaTime;
             if (pendingScene >= 0)
             {
                 int index = pendingScene;

@@ -14,8 +14,6 @@ namespace UnityEngine
         /// Every frame lasts a fixed 1/60 s.
         /// </summary>
         public static float deltaTime => 1f / 60f;
-        public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     public enum KeyCode
@@ -37,13 +35,11 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static readonly bool[] mouseDown = new bool[3];
-        internal static readonly bool[] mouseHeld = new bool[3];
 
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => mouseDown[button];
-        public static bool GetMouseButton(int button) => mouseHeld[button];
     }
 
     public static class Screen
@@ -72,8 +68,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
     }
 
     /// <summary>
@@ -118,19 +112,14 @@ namespace UnityEngine
         internal static void Reload() { values = null; }
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
 
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) =>
             Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") =>
-            Values.TryGetValue(key, out string v) ? v : defaultValue;
 
         public static void SetInt(string key, int value) => Values[key] = value.ToString(CultureInfo.InvariantCulture);
         public static void SetFloat(string key, float value) => Values[key] = value.ToString("R", CultureInfo.InvariantCulture);
-        public static void SetString(string key, string value) => Values[key] = value;
 
         public static void Save()
         {

@@ -55,7 +55,6 @@ namespace StandIn
             Input.held.Clear();
             Input.down.Clear();
             Array.Clear(Input.mouseDown, 0, 3);
-            Array.Clear(Input.mouseHeld, 0, 3);
             Input.mousePosition = Vector3.zero;
             PlayerPrefs.Reload();
         }
@@ -232,7 +231,7 @@ namespace StandIn
 
         static void Frame(Action dispatch, int button = -1)
         {
-            if (button >= 0) { Input.mouseDown[button] = true; Input.mouseHeld[button] = true; }
+            if (button >= 0) Input.mouseDown[button] = true;
             Player.Frame(dispatch);
         }
 
@@ -254,7 +253,6 @@ namespace StandIn
                 Execute<IPointerUpHandler>(target, h => h.OnPointerUp(e));
                 Execute<IPointerClickHandler>(target, h => h.OnPointerClick(e));
             }, (int)button);
-            Input.mouseHeld[(int)button] = false;
         }
 
         void Point(string[] args)
@@ -284,7 +282,6 @@ namespace StandIn
         {
             GameObject target = pressed;
             pressed = null;
-            Input.mouseHeld[0] = false;
             Frame(() =>
             {
                 if (target == null || target.destroyed) return;
@@ -343,7 +340,6 @@ namespace StandIn
                 });
             }
             pressed = null;
-            Input.mouseHeld[(int)button] = false;
             GameObject dropOn = target ?? Raycast(end, dragged);
             Frame(() =>
             {

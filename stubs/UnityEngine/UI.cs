@@ -21,8 +21,6 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        public void RemoveAllListeners() => calls.Clear();
-
         protected void InvokeAll(params object[] args)
         {
             foreach (Delegate d in calls.ToArray())
@@ -36,14 +34,12 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke() => InvokeAll();
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg0) => InvokeAll(arg0);
     }
 }
@@ -130,22 +126,14 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public class SubmitEvent : UnityEvent<string> { }
-        public class OnChangeEvent : UnityEvent<string> { }
 
         string value = "";
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
 
         public string text
         {
             get { return value; }
-            set
-            {
-                string v = value ?? "";
-                if (v == this.value) return;
-                this.value = v;
-                onValueChanged.Invoke(v);
-            }
+            set { this.value = value ?? ""; }
         }
 
         public void SetTextWithoutNotify(string input) { value = input ?? ""; }
@@ -162,10 +150,7 @@ namespace UnityEngine.UI
         public float size = 1f;
     }
 
-    public class Mask : MonoBehaviour
-    {
-        public bool showMaskGraphic = true;
-    }
+    public class Mask : MonoBehaviour { }
 
     /// <summary>
     /// Stacks the active children from the top of its rect down, each at its own height, once a
@@ -219,11 +204,9 @@ namespace UnityEngine.EventSystems
         public InputButton button;
         public Vector2 position;
         public Vector2 delta;
-        public Vector2 pressPosition;
         public Vector2 scrollDelta;
         public GameObject pointerDrag;
         public GameObject pointerPress;
-        public GameObject pointerEnter;
         public bool dragging;
     }
 }

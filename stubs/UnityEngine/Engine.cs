@@ -281,15 +281,15 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             }
-            List<Behaviour> behaviours = AllBehaviours();
             // What the input turns on this frame waits for the next frame's Update.
-            List<Behaviour> updating = behaviours.FindAll(b => b.started && Running(b));
+            List<Behaviour> updating = AllBehaviours().FindAll(b => b.started && Running(b));
             dispatchInput?.Invoke();
             foreach (Behaviour b in updating)
                 if (Running(b)) Call(b, "Update");
-            foreach (Behaviour b in AllBehaviours())
+            List<Behaviour> afterUpdate = AllBehaviours();
+            foreach (Behaviour b in afterUpdate)
                 if (b is UI.VerticalLayoutGroup layout && Running(b)) layout.Arrange();
-            foreach (Behaviour b in AllBehaviours())
+            foreach (Behaviour b in afterUpdate)
                 if (b.started && Running(b)) Call(b, "OnRenderObject");
             while (destroyQueue.Count > 0)
             {

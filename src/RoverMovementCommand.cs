@@ -21,8 +21,7 @@ public class RoverMovementCommand : RoverCommand
         set
         {
             // Before the move starts this holds the absolute target tile, so it is clamped to the
-            // map; ExecuteLoopStart later overwrites it with the relative offset, which this
-            // setter also clamps to zero or more on each axis.
+            // map; ExecuteLoopStart later stores the signed relative offset in _dir directly.
             _dir = value;
             if (_dir.x < 0) { _dir.x = 0; }
             else if (_dir.x >= MapData.dimensions.x) { _dir.x = MapData.dimensions.x - 1; }
@@ -229,7 +228,7 @@ public class RoverMovementCommand : RoverCommand
         roverStartPos = RoverStateManager.currentWorldPosition;
         roverCurrGridPos = RoverStateManager.getCurrentGridPosition();
         roverEndPos = dir;
-        dir = new Vector2Int((int)(roverEndPos.x - roverStartPos.x),
+        _dir = new Vector2Int((int)(roverEndPos.x - roverStartPos.x),
             (int)(roverEndPos.y - roverStartPos.y));
 
         // Runs once per start; running it twice would divide the speed again. hoursTaken of zero

@@ -29,7 +29,7 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 
 	private void Start() {
 		textStatUpload.text = "0 / " + RoverStateManager.inputBandwidthLimit;
-		textStatDownload.text = "0 / " + RoverStateManager.outputBandwidthLimit;
+		textStatDownload.text = "0 / " + (int)(RoverStateManager.currBatteryEnergy);
 		textStatTime.text = "0 / " + 24;
 	}
 

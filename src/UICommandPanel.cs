@@ -44,6 +44,7 @@ public class UICommandPanel : MonoBehaviour, IDropHandler {
 	public void SetRoverCommandType(RoverCommandType t) {
 		// pull and set the type
 		commandType = t;
+		commandSprite.GetComponent<CommandPanelIconHandler>().associatedType = t;
 		ChangeParameterObjectType();
 	}
 

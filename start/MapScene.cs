@@ -146,6 +146,7 @@ public static class MapScene
         grid.LineHandler = lines;
         lineHandler.nodeObj = Template(global::Build.Image("PathNode", map.transform, 0, 0, 20, 20, Color.white).gameObject);
         GameObject pathLine = global::Build.Rect("PathLine", map.transform, 0, 0, 1, 1);
+        ((RectTransform)pathLine.transform).pivot = new Vector2(0, 0.5f);
         pathLine.AddComponent<RawImage>().raycastTarget = false;
         LineRenderer2D line = pathLine.AddComponent<LineRenderer2D>();
         line.width = 4;
@@ -468,9 +469,11 @@ public static class MapScene
 
     static void ReportWindowPrefab(Inbox inbox)
     {
-        Image window = global::Build.Image("ReportWindow", inbox.windowHandler.transform, -200, 0, 600, 500, new Color(0.9f, 0.9f, 0.85f, 1f));
+        Image window = global::Build.Image("ReportWindow", inbox.windowHandler.transform, 460, -290, 600, 500, new Color(0.9f, 0.9f, 0.85f, 1f));
         UIReportWindow w = window.gameObject.AddComponent<UIReportWindow>();
         w.rectTransform = window.rectTransform;
+        // TitleBar's drag bounds are written for a window anchored and pivoted at the screen's top left.
+        w.rectTransform.anchorMin = w.rectTransform.anchorMax = w.rectTransform.pivot = new Vector2(0, 1);
         Transform t = window.transform;
         Image bar = global::Build.Image("TitleBar", t, 0, -15, 600, 30, Dark);
         w.titleBar = bar.rectTransform;

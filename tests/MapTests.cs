@@ -62,6 +62,8 @@ public class MapTests
         g.Play("drag DrillNode QueuedCommand#1");
         Assert.Equal(new[] { RoverCommandType.DRILL, RoverCommandType.HIBERNATE }, List.commandPanels.ConvertAll(p => p.commandType));
         Assert.Equal(5, List.requiredSendBandwidth);
+        g.Play("point CommandIcon#1");
+        Assert.Equal(UICommandLibrary.inst.GetHelperText(RoverCommandType.DRILL), g.Text("CommandHelperText"));
         g.Play("point CommandIcon#2");
         Assert.Equal(UICommandLibrary.inst.GetHelperText(RoverCommandType.HIBERNATE), g.Text("CommandHelperText"));
         Game.NoErrors();
@@ -70,7 +72,9 @@ public class MapTests
     [Fact]
     public void Editing_the_queue_normalises_values_keeps_totals_and_refuses_what_is_over_the_limits()
     {
-        Game g = new Game(5).Play("click MoveCreate", "click ValueUp", "type YField 20");
+        Game g = new Game(5);
+        Assert.Equal("0 / 100", g.Text("EnergyStat"));
+        g.Play("click MoveCreate", "click ValueUp", "type YField 20");
         UICommandPanel move = List.commandPanels[0];
         Assert.Equal("4", move.vecField.leftInputField.text);
         Assert.Equal("11", move.vecField.rightInputField.text);
@@ -267,7 +271,9 @@ public class MapTests
         g.Play("click ClickAnywhereElse");
         Assert.False(Game.Exec.SummaryScreen.activeSelf);
 
-        g.Play("click ErrorReportCreate").RunDay().Play("click SummaryOpenReport");
+        g.Play("click ErrorReportCreate", "point Tile_3_4", "drag TileButton -100 0").RunDay();
+        Assert.Contains("I travelled 2 KM.", g.Text("SummaryText"));
+        g.Play("click SummaryOpenReport");
         Assert.False(Game.Exec.SummaryScreen.activeSelf);
         Assert.Equal("Report 2 On Day 1 Hour 2", Game.Named("WindowTitle").GetComponent<Text>().text);
         Game.NoErrors();

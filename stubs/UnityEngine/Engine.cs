@@ -62,14 +62,23 @@ namespace UnityEngine
                 messages[(type, message)] = method;
             }
             if (method == null) return;
+            Guard(() => method.Invoke(b, args));
+        }
+
+        /// <summary>
+        /// Runs a message or an input handler; what it throws is logged and play goes on.
+        /// </summary>
+        internal static void Guard(Action call)
+        {
             try
             {
-                method.Invoke(b, args);
+                call();
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                exceptions.Add(e.InnerException);
-                Console.Error.WriteLine(e.InnerException);
+                Exception thrown = e is TargetInvocationException t ? t.InnerException : e;
+                exceptions.Add(thrown);
+                Console.Error.WriteLine(thrown);
             }
         }
 

@@ -297,6 +297,8 @@ namespace UnityEngine
 
         public bool OverlapPoint(Vector2 point)
         {
+            // A disabled collider is out of the physics world and overlaps nothing.
+            if (!isActiveAndEnabled) return false;
             Rect r = WorldBox;
             return point.x >= r.xMin && point.x <= r.xMax && point.y >= r.yMin && point.y <= r.yMax;
         }

@@ -194,7 +194,7 @@ namespace StandIn
             {
                 List<T> handlers = Handlers<T>(g);
                 if (handlers.Count == 0) continue;
-                foreach (T h in handlers) send(h);
+                foreach (T h in handlers) Engine.Guard(() => send(h));
                 return g;
             }
             return null;
@@ -222,10 +222,10 @@ namespace StandIn
             PointerEventData e = Event(PointerEventData.InputButton.Left);
             foreach (GameObject old in hovered)
                 if (!chain.Contains(old) && !old.destroyed)
-                    foreach (IPointerExitHandler h in Handlers<IPointerExitHandler>(old)) h.OnPointerExit(e);
+                    foreach (IPointerExitHandler h in Handlers<IPointerExitHandler>(old)) Engine.Guard(() => h.OnPointerExit(e));
             foreach (GameObject now in chain)
                 if (!hovered.Contains(now))
-                    foreach (IPointerEnterHandler h in Handlers<IPointerEnterHandler>(now)) h.OnPointerEnter(e);
+                    foreach (IPointerEnterHandler h in Handlers<IPointerEnterHandler>(now)) Engine.Guard(() => h.OnPointerEnter(e));
             hovered = chain;
         }
 
@@ -378,7 +378,7 @@ namespace StandIn
             Frame(() =>
             {
                 field.text = text;
-                field.onEndEdit.Invoke(field.text);
+                Engine.Guard(() => field.onEndEdit.Invoke(field.text));
             });
         }
 

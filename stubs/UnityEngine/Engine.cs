@@ -240,18 +240,13 @@ namespace UnityEngine
         internal static void MakeTemplate(GameObject root)
         {
             root.transform.SetParent(null, false);
-            foreach (GameObject go in root.GetComponentsInChildrenObjects())
+            List<GameObject> tree = new List<GameObject>();
+            AddTree(root, tree);
+            foreach (GameObject go in tree)
             {
                 go.isTemplate = true;
                 sceneObjects.Remove(go);
             }
-        }
-
-        static IEnumerable<GameObject> GetComponentsInChildrenObjects(this GameObject root)
-        {
-            List<GameObject> list = new List<GameObject>();
-            AddTree(root, list);
-            return list;
         }
 
         // ---- Frames and scenes ----

@@ -38,8 +38,7 @@ public class CheatHandler : MonoBehaviour
                 Inbox.inst.BeginRecordingReport();
                 for(int x = 0; x < MapData.dimensions.x; ++x)
                 {
-                    // Rows below 9 are never recorded.
-                    for (int y = 9; y < MapData.dimensions.y; ++y)
+                    for (int y = 0; y < MapData.dimensions.y; ++y)
                     {
                         // Each tile is recorded as if a movement command had seen it at the
                         // current time, at its own coordinates.

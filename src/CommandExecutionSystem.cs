@@ -125,7 +125,7 @@ public class CommandExecutionSystem : MonoBehaviour
         if (!focus)  {
             AudioListener.volume = 0.0f;
         } else {
-            AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+            AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
         }
     }
 
@@ -239,6 +239,7 @@ public class CommandExecutionSystem : MonoBehaviour
                 // After this, currentCommandIndex may equal CommandBuffer.Count, so the completed
                 // branch below must not run in the same frame.
                 currentCommandIndex++;
+                completed = false;
 
                 InterruptBuffer[currentInterruptIndex].ExecuteLoopStart();
                 RoverStateManager.updateBuffsOnInterruptExecuteStart(InterruptBuffer[currentInterruptIndex], eventResults);

@@ -29,9 +29,8 @@ public class CursorHandler : MonoBehaviour
         }
         else
         {
-            // Reads saved "Volume"; if it was never saved, GetFloat returns 0 and audio stays
-            // silent.
-            AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+            // Reads saved "Volume"; if it was never saved, full volume is used.
+            AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
         }
     }
 }

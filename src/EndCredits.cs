@@ -55,15 +55,15 @@ public class EndCredits : MonoBehaviour
 
 
     /// <summary>
-    /// Mutes while unfocused and restores the saved volume on return; this assumes "Volume" was
-    /// saved earlier, otherwise GetFloat gives 0.
+    /// Mutes while unfocused and restores the saved volume on return, or full volume if none was
+    /// saved.
     /// </summary>
     public void OnApplicationFocus(bool focus) {
         if(!focus) {
             AudioListener.volume = 0;
         }
         else {
-            AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+            AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
         }
     }
 }

@@ -231,12 +231,11 @@ public class Inbox : MonoBehaviour
     /// </summary>
     public void StopRecordingReport()
     {
-        // Example: battery 80 at the start and 65 now gives netBatteryChange -15.
-        execPhaseTempReport.netBatteryChange = RoverStateManager.currBatteryEnergy - execPhaseTempReport.netBatteryChange;
-        execPhaseTempReport.netHealthChange = RoverStateManager.currPhysicalHealth - execPhaseTempReport.netHealthChange;
-
         if (execPhaseTempReport != null)
         {
+            // Example: battery 80 at the start and 65 now gives netBatteryChange -15.
+            execPhaseTempReport.netBatteryChange = RoverStateManager.currBatteryEnergy - execPhaseTempReport.netBatteryChange;
+            execPhaseTempReport.netHealthChange = RoverStateManager.currPhysicalHealth - execPhaseTempReport.netHealthChange;
             if(reports != null)
             {
                 // reportNumber equals the list index, so keys built from reportNumber index

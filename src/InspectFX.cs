@@ -28,9 +28,8 @@ public class InspectFX : MonoBehaviour
         if (toDestroy == false)
         {
             Color newColor = img.color;
-            // Alpha is not clamped while fading in, so fading out starts from however high it
-            // climbed.
-            newColor.a += Time.deltaTime;
+            // Alpha stops at 1 while fading in, so fading out starts from full.
+            newColor.a = Mathf.Min(1, newColor.a + Time.deltaTime);
             img.color = newColor;
         }
         else

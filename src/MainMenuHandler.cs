@@ -203,7 +203,7 @@ public class MainMenuHandler : MonoBehaviour
             AudioListener.volume = 0;
         }
         else {
-            AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+            AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
         }
     }
 

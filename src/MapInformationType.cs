@@ -79,10 +79,9 @@ public class MapInformationType : InformationType
                 }
 
                 // Null lists are unmeasured; an empty list means measured with no effects.
-                if (mapTile.buffInflictions == null)
+                if (mapTile.buffInflictions == null && existingInfo.mapTile.buffInflictions != null)
                 {
                     mapTile.buffInflictions = new List<BuffInfliction>();
-                    // Throws if the older reading also has a null list.
                     foreach (BuffInfliction buffInfliction in existingInfo.mapTile.buffInflictions)
                     {
                         // Each buff is copied again so readings never share mutable buff objects.
@@ -90,7 +89,7 @@ public class MapInformationType : InformationType
                     }
                 }
 
-                if (mapTile.buffInflictionsWhenIdle == null)
+                if (mapTile.buffInflictionsWhenIdle == null && existingInfo.mapTile.buffInflictionsWhenIdle != null)
                 {
                     mapTile.buffInflictionsWhenIdle = new List<BuffInfliction>();
                     foreach (BuffInfliction buffInfliction in existingInfo.mapTile.buffInflictionsWhenIdle)
@@ -373,10 +372,10 @@ public class MapInformationType : InformationType
         }
 
         if ((mapTile.buffInflictions != null && mapTile.buffInflictions.Count > 0 && mapTile.buffInflictions[0].buffType != null) ||
-            (mapTile.buffInflictions != null && mapTile.buffInflictions.Count > 0 && mapTile.buffInflictions[0].buffType != null))
+            (mapTile.buffInflictionsWhenIdle != null && mapTile.buffInflictionsWhenIdle.Count > 0 && mapTile.buffInflictionsWhenIdle[0].buffType != null))
         {
-            // Counts only moving-time inflictions, not idle ones.
-            desc += "\n" + mapTile.buffInflictions.Count.ToString() + " Potential Statuses";
+            // Counts moving-time and idle inflictions together.
+            desc += "\n" + ((mapTile.buffInflictions?.Count ?? 0) + (mapTile.buffInflictionsWhenIdle?.Count ?? 0)).ToString() + " Potential Statuses";
         }
 
         Timestamp elapsedTime = (TimeAndHistorySystem.currentTime - this.timestamp);

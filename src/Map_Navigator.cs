@@ -76,8 +76,9 @@ public class Map_Navigator : MonoBehaviour, IScrollHandler, IDragHandler, IEndDr
         // sets the mimimum scale
         minScale = Mathf.Min (parentRect.rect.width/rectTransform.rect.width, parentRect.rect.height/rectTransform.rect.height);
         
-        // sets the max scale
-        maxScale = minScale * Mathf.Pow(2,maxScale);
+        // sets the max scale; only in play mode, so edit-mode runs do not compound the serialized
+        // exponent
+        if (Application.isPlaying) maxScale = minScale * Mathf.Pow(2,maxScale);
 
         // gets this objects dimensions
         mapDimensions = rectTransform.sizeDelta;

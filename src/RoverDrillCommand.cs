@@ -48,7 +48,7 @@ public class RoverDrillCommand : RoverCommand
                     ["TargetTime"] = hoursTaken.ToString(),
                     ["TimeTaken"] = hoursTaken.ToString(),
                     ["SuccessState"] = "succeeded",
-                    ["BatteryEnergyRecovered"] = batteryEnergyHealed.ToString(),
+                    ["PhysicalHealthHealed"] = physicalHealthHealed.ToString(),
                     ["MineralsLeft"] = mineralsLeft.ToString(),
                     ["TileX"] = RoverStateManager.getCurrentGridPosition().x.ToString(),
                     ["TileY"] = RoverStateManager.getCurrentGridPosition().y.ToString()
@@ -70,6 +70,7 @@ public class RoverDrillCommand : RoverCommand
         newInformationType.assocMapCoords = RoverStateManager.getCurrentGridPosition();
         InformationArchive.inst.RecordInformation(newInformationType);
 
+        mineralsLeft = MapData.map[RoverStateManager.getCurrentGridPosition().x, RoverStateManager.getCurrentGridPosition().y].minerals;
         RoverEventResult eventResult = new RoverEventResult();
         eventResult.timestamp = TimeAndHistorySystem.currentTime;
         eventResult.evtMsg.EventType = RoverEventMsgType.Drill;

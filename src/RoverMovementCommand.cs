@@ -285,6 +285,7 @@ public class RoverMovementCommand : RoverCommand
             // Only runs when the rover has entered a new tile this frame.
             if (roverCurrGridPos != RoverStateManager.getCurrentGridPosition())
             {
+                roverCurrGridPos = RoverStateManager.getCurrentGridPosition();
                 //Check if map info is already recorded so that it doesn't keep resetting
                 bool mapAlreadyRecorded = false;
                 foreach (var i in InformationArchive.inst.RetrieveAllInfoForMapCoordinates(RoverStateManager.getCurrentGridPosition()))
@@ -305,9 +306,6 @@ public class RoverMovementCommand : RoverCommand
                     {
                         InformationArchive.inst.RecordInformation(mapInfo);
                     }
-                    // Updated only for intermediate tiles, so reaching the target tile repeats
-                    // this check every frame until the move ends.
-                    roverCurrGridPos = RoverStateManager.getCurrentGridPosition();
 
                     //observe walls
                     List<Wall> wall = WallHandler.getWallsAtTile(roverCurrGridPos);

@@ -44,8 +44,7 @@ public class RoverReportCommand : RoverCommand
         eventResult.evtMsg.EventType = RoverEventMsgType.Report;
         eventResult.evtMsg.parameters["EventType"] = "Command";
         eventResult.evtMsg.parameters["CommandType"] = "ErrorCheck";
-        // Reports the full planned hours here even though the command stopped early.
-        eventResult.evtMsg.parameters["TimeTaken"] = hoursTaken.ToString();
+        eventResult.evtMsg.parameters["TimeTaken"] = ((int)(hoursTaken * loopTimer)).ToString();
         eventResult.evtMsg.parameters["SuccessState"] = "interrupted";
         eventResult.evtMsg.parameters["InterruptName"] = type.interruptName;
         eventResult.evtMsg.parameters["InterruptDescription"] = type.interruptDescription;

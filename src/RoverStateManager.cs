@@ -150,7 +150,8 @@ public class RoverStateManager
     public static float currBatteryEnergy {
         get{
             // While infBatt is set, reads always return 999 and ignore buffs. Writes still reach
-            // the base value through the setter.
+            // the base value through the setter, but the Increment, Decrement and Set methods
+            // leave it alone so 999 is never stored.
             if(infBatt)
             {
                 return 999f;
@@ -364,7 +365,7 @@ public class RoverStateManager
 
     public static float DecrementCurrBatteryEnergy(float dec, RoverEventResult res = null)
     {
-        // With infBatt set, the getter returns 999, so the later <= 0 check never fires.
+        if (infBatt) return currBatteryEnergy;
         currBatteryEnergy -= dec;
 
         battChangeBuffer -= dec;
@@ -391,6 +392,7 @@ public class RoverStateManager
     }
     public static float IncrementCurrBatteryEnergy(float inc, RoverEventResult res = null)
     {
+        if (infBatt) return currBatteryEnergy;
         currBatteryEnergy += inc;
 
         battChangeBuffer += inc;
@@ -417,6 +419,7 @@ public class RoverStateManager
 
     public static void SetCurrBatteryEnergy(float energy)
     {
+        if (infBatt) return;
         // The difference is measured against the effective value before clamping, so setting a
         // negative energy shows the full negative amount.
         float dif = energy - currBatteryEnergy;
@@ -442,6 +445,7 @@ public class RoverStateManager
 
     public static float DecrementCurrPhysicalHealth(float dec, RoverEventResult res = null)
     {
+        if (infHealth) return currPhysicalHealth;
         currPhysicalHealth -= dec;
         
         hpChangeBuffer -= dec;
@@ -466,6 +470,7 @@ public class RoverStateManager
     
     public static float IncrementCurrPhysicalHealth(float inc, RoverEventResult res = null)
     {
+        if (infHealth) return currPhysicalHealth;
         currPhysicalHealth += inc;
 
         hpChangeBuffer += inc;

@@ -30,8 +30,8 @@ public class ScanFX : MonoBehaviour
         if (!toDestroy)
         {
             Color color = img.color;
-            // Alpha rises one unit per second; Color does not clamp it here.
-            color.a += Time.deltaTime;
+            // Alpha rises one unit per second up to 1, so the fade-out starts from full.
+            color.a = Mathf.Min(1, color.a + Time.deltaTime);
             img.color = color;
         }
         else

@@ -325,6 +325,8 @@ public class SocialMediaResultsScreenManager : MonoBehaviour
         {
             Destroy(tw);
         }
+        newsObjs.Clear();
+        tweetObjs.Clear();
     }
 
     //Utilities
@@ -446,7 +448,6 @@ public class SocialMediaResultsScreenManager : MonoBehaviour
                     break;
                 //Report
                 case RoverEventMsgType.Report:
-                    scanCount++;
                     break;
             }
         }
@@ -546,7 +547,7 @@ public class SocialMediaResultsScreenManager : MonoBehaviour
             }
             else
             {
-                if(events[i].evtMsg.EventType != RoverEventMsgType.NoEvent)
+                if(events.Count > 0 && events[i].evtMsg.EventType != RoverEventMsgType.NoEvent)
                 {
                     // Only events whose SuccessState is "succeeded" get a template for their own
                     // type. Templates are filled from that event's own parameters, not from the

@@ -294,10 +294,15 @@ public class SoundHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on this instance with no forwarding to the handler. Voice and music are left alone.
+    /// Voice and music are left alone.
     /// </summary>
     public void stopAllSFX()
     {
+        if (this != handler && handler != null)
+        {
+            handler.stopAllSFX();
+            return;
+        }
         RoverSendCommand.Stop();
         RoverMoveLoop.Stop();
         RoverHibernateLoop.Stop();

@@ -57,6 +57,7 @@ public class TileButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 
     void TogglePointer(bool set) {
         pointerDown = set;
+        pdownTimer = 0f;
     }
 
     void ActivateContextMenu() {
@@ -157,6 +158,8 @@ public class TileButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     }
 
     void IPointerDownHandler.OnPointerDown(PointerEventData eventData) {
+        // make sure pan doesn't start the hold timer
+        if (eventData.button == PointerEventData.InputButton.Middle) return;
         TogglePointer(true);
     }
 
@@ -250,7 +253,6 @@ public class TileButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         }
 
         tooltip.SetActive(true);
-        SoundHandler.handler.playClick();
         DeactivateContextMenu();
         // Reset after DeactivateContextMenu, which needs dragStarted to still be true to run the
         // command.

@@ -47,8 +47,8 @@ public class TransitionHandler : MonoBehaviour
         }
         else
         { //unmute and return to original volume if window is focused
-            // If no Volume has been saved, GetFloat returns 0 and the game stays silent.
-            AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+            // If no Volume has been saved, full volume is used.
+            AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
         }
     }
 }

@@ -160,6 +160,7 @@ public class UICommandPanel : MonoBehaviour, IDropHandler {
 				estUploadCost = c4.bandwidthNeeded;
 				estBatteryEnergyCost = c4.batteryEnergyCostPerHour;
 				estTimeCost = c4.hoursTaken;
+				integerField.text = c4.hoursTaken.ToString();
 				break;
 			case RoverCommandType.ERR_REPORT:
 				RoverReportCommand c5 = new RoverReportCommand();

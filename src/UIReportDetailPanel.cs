@@ -97,6 +97,7 @@ public class UIReportDetailPanel : MonoBehaviour
     public void OpenToDetail(int index)
     {
         attemptVerification = true;
+        verifyAttempts = 0;
         scrollToIndex = index;
     }
 

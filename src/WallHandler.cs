@@ -24,13 +24,12 @@ public class WallHandler
     }
 
 	/// <summary>
-	/// Any wall collider along the ray blocks, even one beyond end, because the ray has no length
-	/// limit.
+	/// Any wall collider on the segment from start to end blocks; the ray stops at end.
 	/// </summary>
 	public static bool isBlocked(Vector2 start, Vector2 end)
 	{
 		// Raycast to the test location, see if any walls are in the way.
-		RaycastHit2D[] hits = Physics2D.RaycastAll(start, end-start);
+		RaycastHit2D[] hits = Physics2D.RaycastAll(start, end-start, (end-start).magnitude);
 		foreach (RaycastHit2D hit in hits)
 		{
 			Wall w = hit.collider.GetComponent<Wall>();

@@ -146,7 +146,7 @@ public class WeatherEvent : MapObject {
             {
                 RoverEventResult collisionRes = OnCollisionExitWithRover();
                 this.isRoverColliding = false;
-                if (collisionRes == null || collisionRes.evtMsg.EventType != RoverEventMsgType.NoEvent)
+                if (collisionRes != null && collisionRes.evtMsg.EventType != RoverEventMsgType.NoEvent)
                 {
                     evtResults.Add(collisionRes);
                 }

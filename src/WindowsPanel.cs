@@ -40,7 +40,7 @@ public class WindowsPanel : MonoBehaviour
                 // The 30 here matches the title bar height set when the picture is loaded. If the
                 // window is too small for the sprite, the picture fills the window minus that bar;
                 // otherwise it keeps its native size.
-                if (winSz.x < thingSize.x || winSz.y - 15 < thingSize.y)
+                if (winSz.x < thingSize.x || winSz.y - 30 < thingSize.y)
                 {
                     winSz.y -= 30;
                     content.sizeDelta = winSz;

@@ -13,7 +13,7 @@ public class InboxTests
     [Fact]
     public void Reports_are_listed_newest_first_open_in_windows_and_filter_by_kind()
     {
-        Game g = new Game(5).Play("click Speed4x", "point Tile_6_5", "drag TileButton 0 100");
+        Game g = new Game(5).Play("click Speed4x", "point Tile_5_4", "drag TileButton -100 0", "point Tile_6_5", "drag TileButton 0 100");
         g.RunDay().Play("click ClickAnywhereElse", "click InboxTab");
         Assert.True(Inbox.inst.reportListParent.gameObject.activeInHierarchy);
         Assert.False(Game.Exec.CommandList.gameObject.activeInHierarchy);
@@ -36,6 +36,10 @@ public class InboxTests
         Assert.True(window.summPanel.gameObject.activeSelf);
         g.Play("click SummaryItem", "wait 0.5");
         Assert.Equal(UIReportWindow.ReportSize.DETAIL, window.size);
+        g.Play("click Minimise", "click SummaryItem#2", "wait 0.5");
+        float second = window.deetPanel.detailPanel.GetChild(1).GetComponent<RectTransform>().anchoredPosition.y;
+        Assert.NotEqual(0f, second);
+        Assert.Equal(-second, ((RectTransform)window.deetPanel.detailPanel).anchoredPosition.y);
         g.Play("click Minimise", "click Minimise");
         Assert.Equal(30f, window.rectTransform.sizeDelta.y);
         g.Play("click Maximise");
@@ -116,13 +120,16 @@ public class InboxTests
 
         g.Play("key LeftControl LeftAlt F4");
         Assert.Equal(2, Inbox.inst.reports.Count);
-        Assert.Equal(MapScene.Width * (MapScene.Height - 9) + 2 + 1 + 1, Inbox.inst.reports[1].attachedInfo.Count);
+        Assert.Equal(MapScene.Width * MapScene.Height + 2 + 1 + 1, Inbox.inst.reports[1].attachedInfo.Count);
         Assert.True(LandmarkSystem.getLandmarks()[0].isVisible);
 
         g.Play("key LeftControl LeftAlt F5");
         Assert.True(WallHandler.getWalls().TrueForAll(w => !w.GetComponent<BoxCollider2D>().enabled));
         g.Play("point Tile_3_8", "drag TileButton -100 0").RunDay();
         Assert.Equal(new Vector2Int(3, 8), RoverStateManager.getCurrentGridPosition());
+        g.Play("key LeftControl LeftAlt F2", "key LeftControl LeftAlt F3");
+        Assert.Equal(100f, RoverStateManager.currPhysicalHealth);
+        Assert.Equal(100f, RoverStateManager.currBatteryEnergy);
         g.Play("key LeftControl LeftAlt F6");
         Assert.Equal(1, PlayerPrefs.GetInt("Map3"));
         g.Play("key LeftControl LeftAlt F7");

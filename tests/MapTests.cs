@@ -22,6 +22,8 @@ public class MapTests
         Assert.Equal(nav.MapPtToWorldPt(new Vector2(3, 4)), (Vector2)nav.RoverLocationIcon.transform.position);
         InformationType start = InformationArchive.inst.RetrieveInformation(Inbox.inst.reports[0].attachedInfo[0]);
         Assert.Equal(new Vector2Int(3, 4), start.assocMapCoords);
+        Game.Exec.OnApplicationFocus(true);
+        Assert.Equal(1f, AudioListener.volume);
 
         g.Play("point Tile_5_4");
         Assert.True(nav.TileButton.activeSelf);
@@ -97,6 +99,9 @@ public class MapTests
         g.Play("click CloseButton#2");
         Assert.Single(List.commandPanels);
         Assert.True(List.buttonSendToRover.interactable);
+        g.Play("click DrillCreate", "type ValueField abc", "click ValueUp#2");
+        Assert.Equal("2", List.commandPanels[1].integerField.text);
+        g.Play("click CloseButton#2");
 
         g.Play("click ScanCreate", "click ScanCreate");
         Assert.Equal(9, List.requiredSendBandwidth);
@@ -129,6 +134,9 @@ public class MapTests
         g.Play("point Tile_2_2", "drag TileButton 0 -100", "press TileButton", "wait 0.5", "release");
         Assert.Equal(2, List.commandPanels.Count);
         Assert.False(Game.Named("TileButton").transform.GetChild(0).gameObject.activeSelf);
+        g.Play("press TileButton", "wait 0.05");
+        Assert.False(Game.Named("TileButton").transform.GetChild(0).gameObject.activeSelf);
+        g.Play("release");
 
         g.Play("point Tile_3_4", "drag TileButton 100 0");
         Assert.Equal(1, Inbox.inst.windowHandler.transform.childCount);
@@ -253,6 +261,35 @@ public class MapTests
         g.Play("click ClickAnywhereElse", "point Tile_1_1", "drag TileButton -100 0");
         g.RunDay();
         Assert.Contains("interrupted by Stuck in Sand", Game.Exec.SummaryScreen.GetComponent<EndOfDaySummaryHandler>().summaryText.text);
+        Game.NoErrors();
+
+        // Ending the move on the rocks rolls their dialogue once, on arrival.
+        g = new Game(5).Play("click Speed4x", "point Tile_3_2", "drag TileButton -100 0", "click SendButton");
+        for (int i = 0; i < 3; i++)
+        {
+            MapData.map[3, 2].roverDialogue.Add("Line " + i);
+            MapData.map[3, 2].roverDialogueVO.Add(null);
+        }
+        HashSet<string> shown = new HashSet<string>();
+        while (CommandExecutionSystem.GetCurrentRoverCommand() != null)
+        {
+            g.Play("wait 0.02");
+            shown.Add(Game.Exec.RoverDialogueTxt.text);
+        }
+        shown.Remove("");
+        Assert.Single(shown);
+    }
+
+    [Fact]
+    public void A_command_that_finishes_in_the_frame_an_interrupt_is_queued_ends_once()
+    {
+        Game g = new Game(5).Play("click Speed4x");
+        WeatherEvent storm = WeatherSystem.weatherEvents[0];
+        storm.worldPosition = new Vector2(3, 4);
+        storm.velocity = Vector2.zero;
+        storm.interrupts.Add(new InterruptInfliction(60f, new RoverInterrupt { interruptName = "Sandblasted", interruptType = InterruptType.FailedCommand }));
+        g.Play("click ErrorReportCreate", "click HibernateCreate", "type ValueField 0").RunDay();
+        Assert.Contains("Hibernate 0 hours interrupted by Sandblasted.", g.Text("SummaryText"));
         Game.NoErrors();
     }
 

@@ -145,6 +145,8 @@ public class MenuTests
     {
         Game g = new Game(6).Play("wait 5.5");
         TransitionHandler t = Object.FindObjectOfType<TransitionHandler>();
+        t.OnApplicationFocus(true);
+        Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(0f, t.black.color.a);
         g.Play("wait 1.5");
         Assert.InRange(t.black.color.a, 0.1f, 0.9f);

@@ -322,9 +322,10 @@ namespace UnityEngine
     public static class Physics2D
     {
         /// <summary>
-        /// Every enabled collider of the scene that the endless ray from origin crosses, nearest first.
+        /// Every enabled collider of the scene that the ray from origin crosses within distance,
+        /// nearest first.
         /// </summary>
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
         {
             List<RaycastHit2D> hits = new List<RaycastHit2D>();
             Vector2 d = direction.normalized;
@@ -334,7 +335,7 @@ namespace UnityEngine
                 foreach (Collider2D c in go.GetComponents<Collider2D>())
                 {
                     if (!c.enabled) continue;
-                    if (Enter(c.WorldBox, origin, d, out float t))
+                    if (Enter(c.WorldBox, origin, d, out float t) && t <= distance)
                         hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + d * t });
                 }
             }

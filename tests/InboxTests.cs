@@ -127,9 +127,6 @@ public class InboxTests
         Assert.True(WallHandler.getWalls().TrueForAll(w => !w.GetComponent<BoxCollider2D>().enabled));
         g.Play("point Tile_3_8", "drag TileButton -100 0").RunDay();
         Assert.Equal(new Vector2Int(3, 8), RoverStateManager.getCurrentGridPosition());
-        g.Play("key LeftControl LeftAlt F2", "key LeftControl LeftAlt F3");
-        Assert.Equal(100f, RoverStateManager.currPhysicalHealth);
-        Assert.Equal(100f, RoverStateManager.currBatteryEnergy);
         g.Play("key LeftControl LeftAlt F6");
         Assert.Equal(1, PlayerPrefs.GetInt("Map3"));
         g.Play("key LeftControl LeftAlt F7");

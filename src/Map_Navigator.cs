@@ -294,8 +294,8 @@ public class Map_Navigator : MonoBehaviour, IScrollHandler, IDragHandler, IEndDr
     public void setObjectLocation (Vector2 pos, GameObject obj, Vector2 szMult)
     {
         // Fraction of the map taken by one tile on each axis, used as normalized anchor units.
-        float offsetx = 1.0f/(float)GetComponent<ClickableGridBuilder>().dimensions.x;
-        float offsety = 1.0f/(float)GetComponent<ClickableGridBuilder>().dimensions.y;
+        float offsetx = 1.0f/GetComponent<ClickableGridBuilder>().dimensions.x;
+        float offsety = 1.0f/GetComponent<ClickableGridBuilder>().dimensions.y;
 
         // Offsets are zeroed first so the object fills exactly the anchor box set below.
         obj.GetComponent<RectTransform>().offsetMin = Vector2.zero;
@@ -308,8 +308,8 @@ public class Map_Navigator : MonoBehaviour, IScrollHandler, IDragHandler, IEndDr
 
         // After the anchors are set, the size is scaled by szMult relative to one tile's size in
         // map pixels; 1,1 gives exactly one tile.
-        obj.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,szMult.x * mapDimensions.x / (float)GetComponent<ClickableGridBuilder>().dimensions.x);
-        obj.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,szMult.y * mapDimensions.y / (float)GetComponent<ClickableGridBuilder>().dimensions.y);
+        obj.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,szMult.x * mapDimensions.x / GetComponent<ClickableGridBuilder>().dimensions.x);
+        obj.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,szMult.y * mapDimensions.y / GetComponent<ClickableGridBuilder>().dimensions.y);
     }
 
     /*  mapPt: a point between [0 , x dimension] for x
@@ -415,8 +415,8 @@ public class Map_Navigator : MonoBehaviour, IScrollHandler, IDragHandler, IEndDr
 
 
         // Unlike WorldPointToMapPoint there is no half-tile shift, so tile n spans n..n+1 here.
-        mousePosBefore.x /= (gameObject.GetComponent<RectTransform>().rect.width / (float)GetComponent<ClickableGridBuilder>().dimensions.x);
-        mousePosBefore.y /= (gameObject.GetComponent<RectTransform>().rect.height / (float)GetComponent<ClickableGridBuilder>().dimensions.y);
+        mousePosBefore.x /= (gameObject.GetComponent<RectTransform>().rect.width / GetComponent<ClickableGridBuilder>().dimensions.x);
+        mousePosBefore.y /= (gameObject.GetComponent<RectTransform>().rect.height / GetComponent<ClickableGridBuilder>().dimensions.y);
 
         return mousePosBefore;
     }

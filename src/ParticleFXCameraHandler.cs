@@ -26,8 +26,8 @@ public class ParticleFXCameraHandler : MonoBehaviour
 
         Camera camera = this.GetComponent<Camera>();
 
-        screenPos.x = screenPos.x * (float)camera.pixelWidth;
-        screenPos.y = screenPos.y * (float)camera.pixelHeight;
+        screenPos.x = screenPos.x * camera.pixelWidth;
+        screenPos.y = screenPos.y * camera.pixelHeight;
 
         // Return the world point.
         return camera.ScreenToWorldPoint((Vector3)screenPos);

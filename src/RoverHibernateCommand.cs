@@ -74,7 +74,7 @@ public class RoverHibernateCommand : RoverCommand
         res.evtMsg.parameters["TargetTime"] = hoursTaken.ToString();
         // Hours actually rested, truncated from the progress fraction; e.g. 8 hours at loopTimer
         // 0.6 reports 4.
-        res.evtMsg.parameters["TimeTaken"] = ((int)((float)hoursTaken * loopTimer)).ToString();
+        res.evtMsg.parameters["TimeTaken"] = ((int)(hoursTaken * loopTimer)).ToString();
         res.evtMsg.parameters["SuccessState"] = "interrupted";
         res.evtMsg.parameters["InterruptName"] = type.interruptName;
         res.evtMsg.parameters["InterruptDescription"] = type.interruptDescription;
@@ -120,7 +120,7 @@ public class RoverHibernateCommand : RoverCommand
         {
             // loopTimer runs from 0 to 1 over the rest period; a zero-hour rest would divide by
             // zero, so it completes in one frame.
-            float deltaTimeMod = TimeAndHistorySystem.executionLoopSpeedMultiplier * Time.deltaTime * ((1.0f / ((float)hoursTaken))) * timeMultiplier;
+            float deltaTimeMod = TimeAndHistorySystem.executionLoopSpeedMultiplier * Time.deltaTime * (1.0f / hoursTaken) * timeMultiplier;
             if (hoursTaken == 0)
             {
                 deltaTimeMod = 1.0f;

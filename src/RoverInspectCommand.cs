@@ -127,7 +127,7 @@ public class RoverInspectCommand : RoverCommand
         res.evtMsg.parameters["TargetTime"] = hoursTaken.ToString();
         // Hours spent, truncated; with the fixed one-hour duration this reports 0 until
         // completion.
-        res.evtMsg.parameters["TimeTaken"] = ((int)((float)hoursTaken * loopTimer)).ToString();
+        res.evtMsg.parameters["TimeTaken"] = ((int)(hoursTaken * loopTimer)).ToString();
         res.evtMsg.parameters["SuccessState"] = "interrupted";
         res.evtMsg.parameters["InterruptName"] = type.interruptName;
         res.evtMsg.parameters["InterruptDescription"] = type.interruptDescription;
@@ -173,7 +173,7 @@ public class RoverInspectCommand : RoverCommand
         {
             // No zero-hour guard here, so hoursTaken must stay nonzero; it is 1 from the
             // constructor.
-            float deltaTimeMod = TimeAndHistorySystem.executionLoopSpeedMultiplier * Time.deltaTime * ((1.0f / ((float)hoursTaken))) * timeMultiplier;
+            float deltaTimeMod = TimeAndHistorySystem.executionLoopSpeedMultiplier * Time.deltaTime * (1.0f / hoursTaken) * timeMultiplier;
             RoverStateManager.DecrementCurrBatteryEnergy(deltaTimeMod * batteryEnergyCostPerHour * hoursTaken);
             loopTimer += deltaTimeMod;
             return false;

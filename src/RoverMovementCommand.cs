@@ -64,7 +64,7 @@ public class RoverMovementCommand : RoverCommand
     {
         // Fraction of the planned hours actually elapsed, truncated; e.g. 10 hours at moveTimer
         // 0.45 reports 4.
-        return (int)(((float)hoursTaken) * moveTimer);
+        return (int)(hoursTaken * moveTimer);
     }
 
     public override RoverEventResult ExecuteLoopEnd()
@@ -243,7 +243,7 @@ public class RoverMovementCommand : RoverCommand
             Debug.Log("Move Speed: " + RoverStateManager.movementSpeedMultiplier);
             // moveTimer runs from 0 to 1 over the whole trip, so each frame adds its share of one
             // hour of loop time divided by the planned hours.
-            float deltaTimeMod = (TimeAndHistorySystem.executionLoopSpeedMultiplier * (1.0f / ((float)hoursTaken))) * Time.deltaTime * timeMultiplier;
+            float deltaTimeMod = (TimeAndHistorySystem.executionLoopSpeedMultiplier * (1.0f / hoursTaken)) * Time.deltaTime * timeMultiplier;
             // A zero-hour move would divide by zero, so it finishes in a single frame instead.
             if (hoursTaken == 0)
             {

@@ -508,7 +508,7 @@ public class RoverStateManager
     {
         // max must be non-zero. Example: 20 of 100 is 20%, which gives VeryLow. 5% or more is
         // already VeryLow, and 80% or more is VeryHigh.
-        float percentLvl = ((float)lvl / (float)max) * 100f;
+        float percentLvl = (lvl / max) * 100f;
         if(percentLvl < 5f)
         {
             return BatteryEnergyDescriptor.CriticallyLow;
@@ -542,7 +542,7 @@ public class RoverStateManager
 
     public static PhysicalHealthDescriptor GetPhysicalHealthDescriptor(float lvl, float max)
     {
-        float percentLvl = ((float)lvl / (float)max) * 100f;
+        float percentLvl = (lvl / max) * 100f;
         if(percentLvl < 5f)
         {
             return PhysicalHealthDescriptor.Critical;

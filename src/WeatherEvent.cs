@@ -11,7 +11,7 @@ public class WeatherEvent : MapObject {
     {
         // Floors each axis. Example: (2.7, -0.3) maps to cell (2, -1).
         get { return new Vector2Int(Mathf.FloorToInt(this.worldPosition.x), Mathf.FloorToInt(this.worldPosition.y)); }
-        set { this.worldPosition = new Vector2((float)value.x, (float)value.y); }
+        set { this.worldPosition = new Vector2(value.x, value.y); }
     }
     public Vector2 worldPosition = new Vector2(0.0f, 0.0f);
     public Vector2 velocity = new Vector2(0.0f, 0.0f);

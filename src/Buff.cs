@@ -93,7 +93,7 @@ public class Buff
         {
             // chance is scaled by 1/60, so with roughly one call per frame at 60 fps it reads as a
             // per-second chance. Example: chance 0.6 gives 0.01 per call.
-            if (Random.Range(0f, 1f) <= inter.chance * 0.016666668f)
+            if (Random.Range(0f, 1f) <= inter.chance * (1.0f / 60.0f))
             {
                 // Only one interrupt of a given name can be pending at a time; further rolls for
                 // it are skipped.

@@ -278,9 +278,9 @@ public class CommandExecutionSystem : MonoBehaviour
         } else if (currentLoopState == ExecutionLoopState.LoopingWorld) {
             // Fills the unused part of the day. Example: 18 hours used leaves adaptTime 6, so
             // weather and buffs tick at 3x and the timer must reach 6.
-            if (24 > hoursIncremented) {
-                if (worldLoopTimer < 24 - hoursIncremented) {
-                    float adaptTime = 24 - hoursIncremented;
+            if (TimeAndHistorySystem.hoursPerDay > hoursIncremented) {
+                if (worldLoopTimer < TimeAndHistorySystem.hoursPerDay - hoursIncremented) {
+                    float adaptTime = TimeAndHistorySystem.hoursPerDay - hoursIncremented;
 
                     WeatherSystem.updateWeatherSystem(eventResults, adaptTime / 2.0f);
                     RoverStateManager.UpdateBuffs(adaptTime / 2.0f);
@@ -305,8 +305,8 @@ public class CommandExecutionSystem : MonoBehaviour
             Inbox.inst.StopRecordingReport();
             // Game time always advances to a full 24 hours per day; a day that ran over 24 adds
             // nothing extra.
-            if (24 > hoursIncremented) {      
-                TimeAndHistorySystem.incrementTime(24 - hoursIncremented);
+            if (TimeAndHistorySystem.hoursPerDay > hoursIncremented) {      
+                TimeAndHistorySystem.incrementTime(TimeAndHistorySystem.hoursPerDay - hoursIncremented);
             }
             CommandBuffer.Clear();
 
@@ -332,7 +332,7 @@ public class CommandExecutionSystem : MonoBehaviour
 
             if (RoverStateManager.currPhysicalHealth <= 0.0f) {
                 OnRoverDestroyed();
-            } else if (TimeAndHistorySystem.currentTime.day % 5 == 0) {
+            } else if (TimeAndHistorySystem.currentTime.day % TimeAndHistorySystem.daysPerWeek == 0) {
                 RoverStateManager.GameState = GameState.SocialMediaScreen;
                 EndOfWeekScreen.SetActive(true);
             } else {

@@ -20,7 +20,7 @@ public class EndOfWeekHandler : MonoBehaviour {
     /// </summary>
     void OnEnable() {
         // Integer division; for example day 10 gives week 2.
-        txt.text = "END OF WEEK " + (TimeAndHistorySystem.currentTime.day / 5).ToString();
+        txt.text = "END OF WEEK " + (TimeAndHistorySystem.currentTime.day / TimeAndHistorySystem.daysPerWeek).ToString();
         timer = 0;
 
         Cursor.lockState = CursorLockMode.Locked;

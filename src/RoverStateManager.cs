@@ -944,7 +944,7 @@ public class RoverStateManager
         GameState = GameState.EnteringCommands;
         // Advances time to the next multiple of 24 hours, so each scene starts at the beginning of
         // a day.
-        TimeAndHistorySystem.incrementTime(24 - TimeAndHistorySystem.currentTime.hour);
+        TimeAndHistorySystem.incrementTime(TimeAndHistorySystem.hoursPerDay - TimeAndHistorySystem.currentTime.hour);
 		UnityEngine.SceneManagement.SceneManager.LoadScene(sceneIndex);
     }
 

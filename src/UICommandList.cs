@@ -30,7 +30,7 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 	private void Start() {
 		textStatUpload.text = "0 / " + RoverStateManager.inputBandwidthLimit;
 		textStatDownload.text = "0 / " + (int)(RoverStateManager.currBatteryEnergy);
-		textStatTime.text = "0 / " + 24;
+		textStatTime.text = "0 / " + TimeAndHistorySystem.hoursPerDay;
 	}
 
 	/// <summary>
@@ -41,11 +41,11 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 	private void UpdateStatisticsText(int up, int down, int time) {
 		textStatUpload.color = HasExceededUploadBandwidth() ? Color.red : Color.white;
 		textStatDownload.color = HasExceededBatteryEnergy() ? Color.yellow : Color.white;
-		textStatTime.color = ((time > 24) ? Color.red : Color.white);
+		textStatTime.color = ((time > TimeAndHistorySystem.hoursPerDay) ? Color.red : Color.white);
 
 		textStatUpload.text = up.ToString() + " / " + RoverStateManager.inputBandwidthLimit;
 		textStatDownload.text = down.ToString() + " / " + (int)(RoverStateManager.currBatteryEnergy);
-		textStatTime.text = time.ToString() + " / " + 24;
+		textStatTime.text = time.ToString() + " / " + TimeAndHistorySystem.hoursPerDay;
 	}
 
 	/// <summary>
@@ -71,7 +71,7 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 	}
 
 	public bool HasExceededHours() {
-		return estRequiredTimeCost > 24;
+		return estRequiredTimeCost > TimeAndHistorySystem.hoursPerDay;
 	}
 
 	/// <summary>

@@ -60,8 +60,8 @@ public class WeatherInformationType : InformationType
         // Remaining lifespan in hours after age is cut to a whole number, e.g. lifespan 100 with
         // age 30.7 gives 70, shown as 2 Days 22 Hours.
         int hours = weatherEvent.lifespanInHours - (int)weatherEvent.getAge();
-        int days = hours / 24;
-        hours %= 24;
+        int days = hours / TimeAndHistorySystem.hoursPerDay;
+        hours %= TimeAndHistorySystem.hoursPerDay;
         desc += "\nLifespan Left: " + days + " Days " + hours + " Hours";
 
         return desc;

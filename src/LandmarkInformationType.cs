@@ -23,7 +23,6 @@ public class LandmarkInformationType : InformationType
         {
             landmark = evt;
             assocMapCoords = landmark.gridPosition;
-            landmark = evt;
         }
     }
 

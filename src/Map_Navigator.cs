@@ -116,10 +116,9 @@ public class Map_Navigator : MonoBehaviour, IScrollHandler, IDragHandler, IEndDr
         {
             TileButton.transform.position = Input.mousePosition;
 
-            var gridPos = new Vector2();
             // Gives fractional tile coordinates measured from the map's bottom-left, e.g. 3.7
             // means 70% across tile 3.
-            gridPos = ScreenPointToMapPoint(Input.mousePosition);
+            var gridPos = ScreenPointToMapPoint(Input.mousePosition);
 
             mouseGridPos.x = (int)gridPos.x;
             mouseGridPos.y = (int)gridPos.y;

@@ -18,7 +18,6 @@ public class RoverReportCommand : RoverCommand
 
     public override RoverEventResult ExecuteLoopEnd()
     {
-        bool state = RoverStateManager.failFlag;
         return new RoverEventResult()
         {
             timestamp = TimeAndHistorySystem.currentTime,
@@ -38,7 +37,6 @@ public class RoverReportCommand : RoverCommand
 
     public override RoverEventResult ExecuteLoopInterrupted(RoverInterrupt type)
     {
-        bool state = RoverStateManager.failFlag;
         RoverEventResult eventResult = new RoverEventResult();
         eventResult.timestamp = TimeAndHistorySystem.currentTime;
         eventResult.evtMsg.EventType = RoverEventMsgType.Report;

@@ -24,7 +24,6 @@ public class RoverStatsUpdater : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Text t = this.gameObject.GetComponent<Text>();
         string cCommand = "DAY "+TimeAndHistorySystem.currentTime.day+" HOUR "+TimeAndHistorySystem.currentTime.hour+"\nCurrent Command:\n";
         // While commands are executing with no current command, or with a command type not listed
         // here, only the header is shown, with no command name.

@@ -111,9 +111,6 @@ public class UIReportDetailPanel : MonoBehaviour
                 ScrollToSavedIndex();
             }
         }
-
-        // This lookup runs every frame even though its result is not used.
-        Scrollbar scrollBar = this.gameObject.transform.GetComponentInChildren<Scrollbar>();
     }
 
     /// <summary>

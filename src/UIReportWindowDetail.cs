@@ -33,8 +33,6 @@ public class UIReportWindowDetail : MonoBehaviour
         UpdateHeader(info);
         TextContent content = info.GetDetailedContent() as TextContent;
 
-        this.UpdateHeader(info);
-
         imagePanel.SetActive(false);
         textPanel.SetActive(true);
 

@@ -18,7 +18,6 @@ public class WallInformationType : InformationType
         {
             wall = evt;
             assocMapCoords = wall.gridPosition;
-            wall = evt;
         }
     }
 

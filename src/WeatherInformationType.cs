@@ -18,7 +18,6 @@ public class WeatherInformationType : InformationType
         {
             weatherEvent = evt;
             assocMapCoords = weatherEvent.gridPosition;
-            weatherEvent = evt;
         }
     }
 

@@ -14,11 +14,11 @@ public class InboxReportKey
     public int index;
 
     /// <summary>
-    /// op is the report's index in Inbox.reports, which equals its reportNumber.
+    /// reportIndex is the report's index in Inbox.reports, which equals its reportNumber.
     /// </summary>
-    public InboxReportKey(int op)
+    public InboxReportKey(int reportIndex)
     {
-        index = op;
+        index = reportIndex;
     }
 }
 

@@ -85,12 +85,12 @@ public class RoverInspectCommand : RoverCommand
             };
             return res;
         }
-        LandmarkInformationType landmarkInfoType2 = new LandmarkInformationType(landmarksHere[0], TimeAndHistorySystem.currentTime);
-        landmarkInfoType2.landmark = landmarksHere[0];
-        landmarkInfoType2.origCmd = RoverCommandType.INSPECT;
-        landmarkInfoType2.inputPassword = inputPassword;
-        landmarkInfoType2.assocMapCoords = landmarksHere[0].gridPosition;
-        InformationArchive.inst.RecordInformation(landmarkInfoType2);
+        LandmarkInformationType accessedLandmarkInfo = new LandmarkInformationType(landmarksHere[0], TimeAndHistorySystem.currentTime);
+        accessedLandmarkInfo.landmark = landmarksHere[0];
+        accessedLandmarkInfo.origCmd = RoverCommandType.INSPECT;
+        accessedLandmarkInfo.inputPassword = inputPassword;
+        accessedLandmarkInfo.assocMapCoords = landmarksHere[0].gridPosition;
+        InformationArchive.inst.RecordInformation(accessedLandmarkInfo);
 
         RoverEventResult result = new RoverEventResult();
         result.timestamp = TimeAndHistorySystem.currentTime;

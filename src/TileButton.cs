@@ -27,7 +27,7 @@ public class TileButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     public float secondsToOpenCtxMenuByHold = 0.2f;
     Vector2 dragInitMousePos;
 
-    private bool state = false; //true = context menu is open
+    private bool ctxMenuOpen = false; //true = context menu is open
     private bool ctxMenuInitialized = false;
     private bool pointerDown = false; //signfies if left click is being held
     private bool dragStarted = false; //whether the dragging action has begun or not
@@ -61,7 +61,7 @@ public class TileButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     }
 
     void ActivateContextMenu() {
-        state = true;
+        ctxMenuOpen = true;
         ctxMenuInitialized = true;
         tooltip.SetActive(false);
         // Freezes the hovered grid cell so the command targets the tile where the menu opened, not
@@ -103,7 +103,7 @@ public class TileButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         imgReport.gameObject.SetActive(false);
         imgCancel.gameObject.SetActive(false);
 
-        state = false;
+        ctxMenuOpen = false;
         ctxMenuInitialized = false;
 
         // Releasing a plain hold just closes the menu; only a drag chooses a command.

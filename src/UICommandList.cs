@@ -242,7 +242,7 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 		// Tracks the rover's grid position as it would be after each queued movement, starting
 		// from where it is now; drill, report, hibernate and inspect icons are placed at this
 		// running position.
-		Vector2Int map = RoverStateManager.getCurrentGridPosition();
+		Vector2Int predictedPos = RoverStateManager.getCurrentGridPosition();
 
 		List<Vector3> mapPath = new List<Vector3>();
 		mapPath.Add(MapData.mapNavigator.MapPtToWorldPt(RoverStateManager.currentWorldPosition));
@@ -254,9 +254,9 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 				Vector2Int temp = ((RoverMovementCommand)panel.CreateCommand()).dir;
 				panel.vecField.SetLeftValue(temp.x.ToString());
 				panel.vecField.SetRightValue(temp.y.ToString());
-				panel.estTimeCost = RoverMovementCommand.calculateHoursNeeded(map, ref temp, MapData.map, 1);
+				panel.estTimeCost = RoverMovementCommand.calculateHoursNeeded(predictedPos, ref temp, MapData.map, 1);
 				panel.timeText.text = panel.estTimeCost.ToString();
-				map = temp;
+				predictedPos = temp;
 				mapPath.Add(MapData.mapNavigator.MapPtToWorldPt(temp));
 			}
 			else if(panel.commandType == RoverCommandType.DATA_CAPTURE) {
@@ -270,28 +270,28 @@ public class UICommandList : MonoBehaviour, IDropHandler {
 			}
 			else if (panel.commandType == RoverCommandType.DRILL) {
 				GameObject temp = Instantiate(MapData.mapNavigator.mapLineHandler.drillMapIcon);
-				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(map);
+				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(predictedPos);
 				temp.transform.SetParent(MapData.mapNavigator.mapLineHandler.transform);
 				temp.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
 				MapData.mapNavigator.mapLineHandler.addIcon(temp);
 			}
 			else if (panel.commandType == RoverCommandType.ERR_REPORT) {
 				GameObject temp = Instantiate(MapData.mapNavigator.mapLineHandler.errCheckMapIcon);
-				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(map);
+				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(predictedPos);
 				temp.transform.SetParent(MapData.mapNavigator.mapLineHandler.transform);
 				temp.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
 				MapData.mapNavigator.mapLineHandler.addIcon(temp);
 			}
 			else if (panel.commandType == RoverCommandType.HIBERNATE) {
 				GameObject temp = Instantiate(MapData.mapNavigator.mapLineHandler.hibernateMapIcon);
-				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(map);
+				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(predictedPos);
 				temp.transform.SetParent(MapData.mapNavigator.mapLineHandler.transform);
 				temp.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
 				MapData.mapNavigator.mapLineHandler.addIcon(temp);
 			}
 			else if (panel.commandType == RoverCommandType.INSPECT) {
 				GameObject temp = Instantiate(MapData.mapNavigator.mapLineHandler.inspectMapIcon);
-				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(map);
+				temp.transform.position = MapData.mapNavigator.MapPtToWorldPt(predictedPos);
 				temp.transform.SetParent(MapData.mapNavigator.mapLineHandler.transform);
 				temp.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
 				MapData.mapNavigator.mapLineHandler.addIcon(temp);

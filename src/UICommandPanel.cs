@@ -213,8 +213,8 @@ public class UICommandPanel : MonoBehaviour, IDropHandler {
 			case RoverCommandType.MOVEMENT:
 				RoverMovementCommand c1 = new RoverMovementCommand();
 				c1.hoursTaken = estTimeCost;
-				Vector2 fval = vecField.GetValues();
-				c1.dir = new Vector2Int(( (int) fval.x ), ((int) fval.y));
+				Vector2 moveValues = vecField.GetValues();
+				c1.dir = new Vector2Int(( (int) moveValues.x ), ((int) moveValues.y));
 				Debug.Log("Creating Movement Command with values: " + c1.dir);
 				return c1;
 			case RoverCommandType.HIBERNATE:
@@ -231,8 +231,8 @@ public class UICommandPanel : MonoBehaviour, IDropHandler {
 				RoverCaptureCommand c3 = new RoverCaptureCommand();
 				c3.hoursTaken = estTimeCost;
 				c3.type = (DataCaptureType) dataDropdown.value;
-				Vector2 fva = vecField.GetValues();
-				c3.scanLocation = new Vector2Int((int)fva.x,(int)fva.y);
+				Vector2 scanValues = vecField.GetValues();
+				c3.scanLocation = new Vector2Int((int)scanValues.x,(int)scanValues.y);
 				Debug.Log("Creating Capture Command");
 				return c3;
 			case RoverCommandType.DRILL:

@@ -172,10 +172,10 @@ public class UIReportDetailPanel : MonoBehaviour
         // example gaps of 120 and 80; equal gaps are treated as a layout that has not updated yet.
         for(int counter = 1; counter < detailPanel.childCount; counter++)
         {
-            Vector2 position1 = detailPanel.GetChild(counter - 1).GetComponent<RectTransform>().anchoredPosition;
+            Vector2 prevPos = detailPanel.GetChild(counter - 1).GetComponent<RectTransform>().anchoredPosition;
             Vector2 currPos = detailPanel.GetChild(counter).GetComponent<RectTransform>().anchoredPosition;
 
-            float workingDist = Mathf.Abs(currPos.y - position1.y);
+            float workingDist = Mathf.Abs(currPos.y - prevPos.y);
 
             if(distance < 0)
             {

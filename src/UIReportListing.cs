@@ -63,9 +63,9 @@ public class UIReportListing : MonoBehaviour
         // text.
         txtReportText.text = "";
 
-        foreach (InfoArchiveKey key2 in report.attachedInfo)
+        foreach (InfoArchiveKey infoKey in report.attachedInfo)
         {
-            InformationType info = InformationArchive.inst.RetrieveInformation(key2);
+            InformationType info = InformationArchive.inst.RetrieveInformation(infoKey);
 
             if(info != null)
             {

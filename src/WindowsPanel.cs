@@ -36,17 +36,17 @@ public class WindowsPanel : MonoBehaviour
         {
             case WindowContentType.IMAGE:
                 Vector2 winSz = rectTransform.sizeDelta;
-                Vector2 thingSize = content.GetComponent<Image>().sprite.rect.size;
+                Vector2 spriteSize = content.GetComponent<Image>().sprite.rect.size;
                 // The 30 here matches the title bar height set when the picture is loaded. If the
                 // window is too small for the sprite, the picture fills the window minus that bar;
                 // otherwise it keeps its native size.
-                if (winSz.x < thingSize.x || winSz.y - 30 < thingSize.y)
+                if (winSz.x < spriteSize.x || winSz.y - 30 < spriteSize.y)
                 {
                     winSz.y -= 30;
                     content.sizeDelta = winSz;
                 }
                 else
-                    content.sizeDelta = thingSize;
+                    content.sizeDelta = spriteSize;
                 break;
         }
     }
